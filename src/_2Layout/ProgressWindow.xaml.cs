@@ -2,13 +2,13 @@ using System.Windows;
 
 namespace QuateVik._2Layout
 {
-    public partial class ProgressWindow : Window
+    public partial class ProgressBarWd : Window
     {
         /// <summary>
-        /// The XAML defines TbProgress and ProgressBar by name, and this class adds no logic of its
+        /// The XAML defines TextRunning and ProgressBar by name, and this class adds no logic of its
         /// own.
         /// </summary>
-        public ProgressWindow()
+        public ProgressBarWd()
         {
             InitializeComponent();
         }

@@ -6,12 +6,10 @@ using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using QuateVik._4json;
 using QuateVik.Lib.Auth;
-using QuateVik.Lib.Auth.OnlyCallApi;
 using QuateVik.Lib.SendError;
-using QuateVik.Lib.TransferProperties;
 using Newtonsoft.Json;
+using QuateVik._1Layout;
 using QuateVik._5WPF;
 
 namespace QuateVik._3Setting
@@ -107,13 +105,13 @@ namespace QuateVik._3Setting
                         layerTb[tsKey] = tblInfo;
                         
                         exportOptions.SetExportLayerTable(layerTb);
-                        DwgSettings.SetDWGExportOptions(exportOptions);
                     }
                     catch (Exception)
                     {
                         // ignored
                     }
 
+                    DwgSettings.SetDWGExportOptions(exportOptions);
                     t.Commit();
                 }
             }

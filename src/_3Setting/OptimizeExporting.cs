@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using QuateVik._1Layout;
 using QuateVik._5WPF;
-using QuateVik._5WPF.Create;
 using QuateVik.Lib.CustomMn;
 using QuateVik.Lib.DataGrid;
 using Newtonsoft.Json;
@@ -99,31 +98,38 @@ namespace QuateVik._3Setting
             var viewSheets = _viewModel.SelectedViewsExtension.Select(v => v.View)
                 .ToList();
 
-            foreach (var sheets in viewSheets)
+            // A view's display style is part of the model, so it changes inside a transaction.
+            using (Transaction t = new Transaction(_viewModel.Doc))
             {
-                var viewsOnSheets = sheets.GetAllPlacedViews();
-
-                foreach (var single in viewsOnSheets)
+                t.Start("Change visual style");
+                foreach (var sheets in viewSheets)
                 {
-                    var vWithin = _viewModel.Doc.GetElement(single) as View;
-                    try
+                    var viewsOnSheets = sheets.GetAllPlacedViews();
+
+                    foreach (var single in viewsOnSheets)
                     {
-                        // Only the first list entry maps to hidden line. Any other value,
-                        // including a null SeVs, maps to wireframe. A placed element that is not a
-                        // View gives null from the cast, and the catch skips it.
-                        if (SeVs == VsList.FirstOrDefault())
+                        var vWithin = _viewModel.Doc.GetElement(single) as View;
+                        try
                         {
-                            vWithin.DisplayStyle = DisplayStyle.HLR;
+                            // Only the first list entry maps to hidden line. Any other value,
+                            // including a null SeVs, maps to wireframe. A placed element that is not a
+                            // View gives null from the cast, and the catch skips it.
+                            if (SeVs == VsList.FirstOrDefault())
+                            {
+                                vWithin.DisplayStyle = DisplayStyle.HLR;
+                            }
+                            else
+                            {
+                                vWithin.DisplayStyle = DisplayStyle.Wireframe;
+                            }
                         }
-                        else
+                        catch (Exception)
                         {
-                            vWithin.DisplayStyle = DisplayStyle.Wireframe;
                         }
-                    }
-                    catch (Exception)
-                    {
                     }
                 }
+
+                t.Commit();
             }
         }
 

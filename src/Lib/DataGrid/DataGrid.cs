@@ -83,7 +83,7 @@ namespace QuateVik.Lib.DataGrid
         /// height and width are in feet. A value of zero or less marks an unknown paper size:
         /// PaperHeight and PaperWidth stay 0 and OrientationStt stays "X".
         /// </summary>
-        public ViewExtensionSheet(ViewSheet v, string paperSize, double height, double width)
+        public ViewExtensionSheet(ViewSheet v, string paperSize, double width, double height)
         {
             View = v;
             SheetNumber = v.SheetNumber;

@@ -73,6 +73,9 @@ namespace QuateVik._1Layout.WPF_2_Window
             // _vm.AllViewsExtension in place, so while no filter is applied this instance follows
             // the new order.
             _allCollection = _vm.AllViewsExtension;
+            // The highlighted rows, which a tick on one of them ticks together.
+            DataGridDWG.SelectionChanged += (sender, e) =>
+                _vm.SelectedViewsExtension = DataGridDWG.SelectedItems.Cast<ViewExtensionSheet>().ToList();
             PaperOrientation.Source = new BitmapImage(new Uri(Path.Combine(mnConstraint.ImageFolder, "page-orientation.png")));
 
             // Runs after the rows exist, because ticks are restored by position.
@@ -173,9 +176,9 @@ namespace QuateVik._1Layout.WPF_2_Window
             foreach (ViewSheet viewSheet in _vm.AllSheetViews)
             {
                 // The paper lists are parallel to AllSheetViews by position.
-                string paperName = paperData.Paper[_vm.AllSheetViews.IndexOf(viewSheet)];
-                double paperW = paperData.Width[_vm.AllSheetViews.IndexOf(viewSheet)];
-                double paperH = paperData.Height[_vm.AllSheetViews.IndexOf(viewSheet)];
+                string paperName = paperData.paperSize[_vm.AllSheetViews.IndexOf(viewSheet)];
+                double paperW = paperData.sheetWidth[_vm.AllSheetViews.IndexOf(viewSheet)];
+                double paperH = paperData.sheetHeight[_vm.AllSheetViews.IndexOf(viewSheet)];
                 var vs = new ViewExtensionSheet(viewSheet, paperName, paperW, paperH);
                 if (parameter is not null)
                 {
