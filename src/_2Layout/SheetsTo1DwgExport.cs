@@ -49,13 +49,11 @@ namespace QuateVik._2Layout
         public static void Run(Window window, PribenexSheetsTo1DwgVm vm, bool quickExport, List<ViewSheet> viewSheets,
             bool oneLayout, bool overwrite)
         {
-            var sheetIds = quickExport
-                ? viewSheets.Select(v => v.Id).ToList()
-                : vm.ViewSet
-                    ? vm.ViewSheetSets.Where(set => set.Name == vm.SelectedSheetSet)
-                        .SelectMany(set => set.Views.OfType<ViewSheet>()).Select(v => v.Id).ToList()
-                    : vm.AllViewsExtension.Where(row => row.IsSelected).Select(row => row.View.Id).ToList();
-            var rows = vm.AllViewsExtension.Where(row => sheetIds.Contains(row.View.Id)).ToList();
+            var setSheetIds = vm.ViewSheetSets.Where(set => set.Name == vm.SelectedSheetSet)
+                .SelectMany(set => set.Views.OfType<ViewSheet>()).Select(v => v.Id).ToList();
+            var rows = vm.AllViewsExtension.Where(row => quickExport
+                ? viewSheets.Any(v => v.Id.Equals(row.View.Id))
+                : vm.ViewSet ? setSheetIds.Contains(row.View.Id) : row.IsSelected).ToList();
             // A quick export keeps the order of its own list; otherwise the sheet list's order is
             // the layout order.
             var sheets = quickExport ? viewSheets : rows.Select(row => row.View).ToList();

@@ -426,7 +426,6 @@ namespace Autodesk.Revit.DB
         public string Title { get; }
         public string PathName { get; }
         public bool IsLinked { get; set; }
-        public bool IsClosed { get; private set; }
         public DisplayUnit DisplayUnitSystem { get; }
 
         /// <summary>The category names that a new export setting makes a layer for.</summary>
@@ -489,7 +488,6 @@ namespace Autodesk.Revit.DB
 
         public bool Close(bool saveModified)
         {
-            IsClosed = true;
             return true;
         }
 
@@ -527,18 +525,24 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    /// <summary>Groups transactions; like Transaction, it records its state and undoes nothing.</summary>
+    /// <summary>Groups transactions; it undoes nothing.</summary>
     public class TransactionGroup : IDisposable
     {
         public TransactionGroup(Document document)
         {
         }
 
-        public bool HasStarted { get; private set; }
+        public void Start(string name)
+        {
+        }
 
-        public void Start(string name) => HasStarted = true;
-        public void Assimilate() => HasStarted = false;
-        public void RollBack() => HasStarted = false;
+        public void Assimilate()
+        {
+        }
+
+        public void RollBack()
+        {
+        }
 
         public void Dispose()
         {
@@ -574,18 +578,17 @@ namespace Autodesk.Revit.DB
     {
         public WorksetConfiguration(WorksetConfigurationOption option)
         {
-            Option = option;
         }
-
-        public WorksetConfigurationOption Option { get; }
     }
 
-    /// <summary>Recorded only: the stand-in's models have no central file or worksets.</summary>
+    /// <summary>Has no effect: the stand-in's models have no central file or worksets.</summary>
     public class OpenOptions
     {
         public bool Audit { get; set; }
         public DetachFromCentralOption DetachFromCentralOption { get; set; }
-        public WorksetConfiguration WorksetConfiguration { get; private set; }
-        public void SetOpenWorksetsConfiguration(WorksetConfiguration configuration) => WorksetConfiguration = configuration;
+
+        public void SetOpenWorksetsConfiguration(WorksetConfiguration configuration)
+        {
+        }
     }
 }
