@@ -99,38 +99,36 @@ namespace QuateVik._3Setting
                 .ToList();
 
             // A view's display style is part of the model, so it changes inside a transaction.
-            using (Transaction t = new Transaction(_viewModel.Doc))
+            using var t = new Transaction(_viewModel.Doc);
+            t.Start("Change visual style");
+            foreach (var sheets in viewSheets)
             {
-                t.Start("Change visual style");
-                foreach (var sheets in viewSheets)
-                {
-                    var viewsOnSheets = sheets.GetAllPlacedViews();
+                var viewsOnSheets = sheets.GetAllPlacedViews();
 
-                    foreach (var single in viewsOnSheets)
+                foreach (var single in viewsOnSheets)
+                {
+                    var vWithin = _viewModel.Doc.GetElement(single) as View;
+                    try
                     {
-                        var vWithin = _viewModel.Doc.GetElement(single) as View;
-                        try
+                        // Only the first list entry maps to hidden line. Any other value,
+                        // including a null SeVs, maps to wireframe. A placed element that is not a
+                        // View gives null from the cast, and the catch skips it.
+                        if (SeVs == VsList.FirstOrDefault())
                         {
-                            // Only the first list entry maps to hidden line. Any other value,
-                            // including a null SeVs, maps to wireframe. A placed element that is not a
-                            // View gives null from the cast, and the catch skips it.
-                            if (SeVs == VsList.FirstOrDefault())
-                            {
-                                vWithin.DisplayStyle = DisplayStyle.HLR;
-                            }
-                            else
-                            {
-                                vWithin.DisplayStyle = DisplayStyle.Wireframe;
-                            }
+                            vWithin.DisplayStyle = DisplayStyle.HLR;
                         }
-                        catch (Exception)
+                        else
                         {
+                            vWithin.DisplayStyle = DisplayStyle.Wireframe;
                         }
                     }
+                    catch (Exception)
+                    {
+                    }
                 }
-
-                t.Commit();
             }
+
+            t.Commit();
         }
 
         private void DelHatchPattern()
