@@ -157,9 +157,8 @@ namespace QuateVik._1Layout
                 var sheetSizeHeight = sizesResult.sheetHeight[AllSheetViews.IndexOf(v)];
 
 
-                // PaperSizeList adds one entry per sheet after "All", so a size used by several
-                // sheets appears more than once.
-                PaperSizeList.Add(paperSize);
+                // PaperSizeList adds each size once after "All", however many sheets use it.
+                if (!PaperSizeList.Contains(paperSize)) PaperSizeList.Add(paperSize);
 
 
                 var viewExtension = new ViewExtensionSheet(v, paperSize, sheetSizeWidth, sheetSizeHeight);

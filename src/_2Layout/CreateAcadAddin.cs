@@ -44,11 +44,12 @@ namespace QuateVik._2Layout
         {
             try
             {
-                // Copying uses overwrite false, so an existing target throws. Any failure returns
-                // false and leaves the files copied before it in place.
-                File.Copy(SourceObject.Dll, TargetObject.Dll, false);
-                File.Copy(SourceObject.Json, TargetObject.Json, false);
-                File.Copy(SourceObject.Pack, TargetObject.Pack, false);
+                // Copying overwrites, so a bundle left incomplete by an earlier failure is completed
+                // on the next run. Any failure returns false and leaves the files copied before it
+                // in place.
+                File.Copy(SourceObject.Dll, TargetObject.Dll, true);
+                File.Copy(SourceObject.Json, TargetObject.Json, true);
+                File.Copy(SourceObject.Pack, TargetObject.Pack, true);
                 return true;
             }
             catch (Exception)
@@ -158,7 +159,9 @@ namespace QuateVik._2Layout
                             }
                         }
 
-                        TargetObject.Folder().Delete(true);
+                        // A cancelled wait leaves AutoCAD holding the DLL, so the folder is deleted
+                        // only once it has closed.
+                        if (!CheckAcadRunning()) TargetObject.Folder().Delete(true);
                         break;
                     }
 
@@ -172,12 +175,10 @@ namespace QuateVik._2Layout
                     {
                         break;
                     }
-
-                    dialog.Show();
                 }
 
-                // Deletes only when no acad process remains. Choosing option 3 with AutoCAD open
-                // leaves the folder in place.
+                // Deletes only when no acad process remains. Choosing option 3, or cancelling the
+                // wait, with AutoCAD open leaves the folder in place.
                 if (!CheckAcadRunning())
                 {
                     TargetObject.Folder().Delete(true);

@@ -137,15 +137,22 @@ namespace QuateVik._2Layout
         }
 
         /// <summary>
-        /// Entry point of the worker thread. It runs the silent path even when _silent is false;
-        /// _silent only decides the mode used on a restart.
+        /// Entry point of the worker thread. _silent decides the mode, here and on a restart.
         /// </summary>
         private void ShowSubAcadSilent()
         {
-            this.RunAcadSilent();
+            if (this._silent)
+            {
+                this.RunAcadSilent();
+            }
+            else
+            {
+                this.RunAcadVisible();
+            }
 
-            // Keeps a dispatcher loop running on this thread so the WPF windows created here keep
-            // working; the thread is a background thread, so it ends with the host.
+            // Runs what the WPF windows created here still have queued, then ends the loop, so the
+            // thread ends too.
+            System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.Background);
             System.Windows.Threading.Dispatcher.Run();
         }
 

@@ -5,6 +5,7 @@ using QuateVik._1Layout;
 using QuateVik._3Setting;
 using QuateVik._5WPF;
 using QuateVik.Lib.Auth;
+using QuateVik.Lib.SendError;
 using System;
 using System.Windows;
 using System.Windows.Interop;
@@ -89,9 +90,8 @@ namespace QuateVik._2Layout
                     //++++++++++++++++ END UPDATE AT USED TIME ++++++++++
 
 
-                    transGroup.Assimilate();
-                    // Calling RollBack after Assimilate discards the changes made by the settings
-                    // and dialog steps, so the model ends up unchanged.
+                    // RollBack discards the changes made by the settings and dialog steps, so the
+                    // model ends up unchanged.
                     transGroup.RollBack();
 
                     // When the CAD program runs silently, the background thread owns the rest of
@@ -108,9 +108,14 @@ namespace QuateVik._2Layout
                 // Returning Cancelled also stops Revit from keeping any result of this command.
                 return Result.Cancelled;
             }
-            catch (Exception)
+            catch (Exception exception)
             {
                 welcome.Close();
+                GetWebContent.ReportError = exception.ToString();
+                var form = new ErrorWindow(uiapp);
+                ErrorWindow.ErrorMessage = exception.Message;
+                ErrorWindow.ErrorMessageDetail = GetWebContent.ReportError;
+                form.Show();
                 UtilitiesPaidApp.FinishApp();
                 return Result.Cancelled;
             }

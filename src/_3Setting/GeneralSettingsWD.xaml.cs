@@ -140,11 +140,16 @@ namespace QuateVik._3Setting
             // Shows the name of the picked image, not the stored copy, whose name btnBrown_Click
             // fixes.
             BannerPath.Text = garvoRio.FileName;
+            fileName = garvoRio.FileName;
             ImageHeight = garvoRio.ImageHeight;
             ImageWidth = garvoRio.ImageWidth;
             DestFileName = garvoRio.DestFileName;
             ImageSourceCheck = garvoRio.ImageSourceCk;
             CtFontSize = garvoRio.CtFontSize;
+            CtFontFamily = garvoRio.CtFontFamily;
+            CtFontStretch = garvoRio.CtFontStretch;
+            CtFontWeight = garvoRio.CtFontWeight;
+            CtFontStyle = garvoRio.CtFontStyle;
         }
 
 

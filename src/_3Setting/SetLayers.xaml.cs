@@ -38,6 +38,7 @@ namespace QuateVik._3Setting
             // The loading window is closed on every path out, including the catch, so it never
             // stays on screen after an error.
             LoadingWpf form = new LoadingWpf();
+            Document otherDoc = null;
             try
             {
                 form.GuideText.Text= "Copy DWG settings from...";
@@ -51,7 +52,7 @@ namespace QuateVik._3Setting
                     return;
                 }
 
-                var otherDoc = (Document)OpenDocs.OpenDocumentFile(_vm.UiApp, BrownSavePath.PathX,
+                otherDoc = (Document)OpenDocs.OpenDocumentFile(_vm.UiApp, BrownSavePath.PathX,
                     false, false, true, false);
                 // Comparing paths catches the case where the chosen file is the model already
                 // open.
@@ -96,15 +97,17 @@ namespace QuateVik._3Setting
 
                 form.Close();
                 // A linked document cannot be closed through this call, so only a model opened on
-                // its own is closed; the argument true saves it while closing.
+                // its own is closed; the argument false closes it unsaved, as it was only read.
                 if (!otherDoc.IsLinked)
                 {
-                    otherDoc.Close(true);
+                    otherDoc.Close(false);
                 }
             }
             catch (Exception exception)
             {
                 form.Close();
+                // The other model, once opened, is closed on the error path too.
+                if (otherDoc != null && !otherDoc.IsLinked) otherDoc.Close(false);
                 System.Windows.Forms.MessageBox.Show(exception.Message, 
                     string.Empty, System.Windows.Forms.MessageBoxButtons.OK, 
                     System.Windows.Forms.MessageBoxIcon.Error);

@@ -14,6 +14,7 @@ using QuateVik.Lib.Auth;
 using QuateVik.Lib.CustomMn;
 using QuateVik.Lib.DataGrid;
 using QuateVik.Lib.Others;
+using QuateVik.Lib.SendError;
 using QuateVik._3Setting;
 using static QuateVik.Lib.Auth.GetWebContent;
 using Application = Autodesk.Revit.ApplicationServices.Application;
@@ -207,9 +208,7 @@ namespace QuateVik._5WPF
                     
                     if (string.IsNullOrEmpty(GetWebContent.ReportError))
                         GetWebContent.ReportError = "No Error ♥";
-                    // Assimilate merges the inner transactions into the group; the RollBack that
-                    // follows then undoes the merged group.
-                    trans.Assimilate();
+                    // RollBack undoes the group with every transaction inside it.
                     trans.RollBack();
                 }
                 // Disposes the Document object obtained from the active UIDocument.
@@ -220,9 +219,14 @@ namespace QuateVik._5WPF
                 // from this command.
                 return Result.Cancelled;
             }
-            catch (Exception)
+            catch (Exception exception)
             {
                 waitingWd.Close();
+                GetWebContent.ReportError = exception.ToString();
+                var form = new ErrorWindow(uiApp);
+                ErrorWindow.ErrorMessage = exception.Message;
+                ErrorWindow.ErrorMessageDetail = GetWebContent.ReportError;
+                form.Show();
                 UtilitiesPaidApp.FinishApp();
 
                 return Result.Cancelled;

@@ -42,6 +42,9 @@ namespace QuateVik._5WPF
         /// </summary>
         public static void StopProgress(UIDocument uidoc)
         {
+            // The thread makes its dispatcher when it creates the window, so a stop that comes
+            // sooner waits for it.
+            SpinWait.SpinUntil(() => thread?.IsAlive != true || Dispatcher.FromThread(thread) != null);
             // Be sure to invoke the shutdown on the correct thread (the one that started the run), else
             // it won't do anything.
             Dispatcher.FromThread(thread)?.InvokeShutdown();
@@ -51,6 +54,9 @@ namespace QuateVik._5WPF
         public static void RunProgress(UIDocument uidoc, string stt = "App Running")
         {
 
+            // A loading window still open from an earlier call is closed before its thread
+            // reference is replaced.
+            StopProgress(uidoc);
             UiDoc = uidoc;
             _stt = stt;
             // Each call starts a new loading window on its own thread and replaces the stored

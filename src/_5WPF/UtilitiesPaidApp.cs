@@ -14,13 +14,16 @@ namespace QuateVik._5WPF
         private static string _stt = "App Running";
         private static UIDocument UiDoc;
         /// <summary>
-        /// Shared by both progress-style methods; starting a new thread overwrites it, so
-        /// StopProgress only reaches the most recent one.
+        /// The progress window's thread, which both progress methods start; starting a new one
+        /// overwrites it, so StopProgress only reaches the most recent one.
         /// </summary>
         private static Thread thread;
 
         public static void StopProgress()
         {
+            // The thread makes its dispatcher when it creates the window, so a stop that comes
+            // sooner waits for it.
+            SpinWait.SpinUntil(() => thread?.IsAlive != true || Dispatcher.FromThread(thread) != null);
             // Be sure to invoke the shutdown on the correct thread (the one that started the run), else
             // it won't do anything.
             Dispatcher.FromThread(thread)?.InvokeShutdown();
@@ -28,6 +31,9 @@ namespace QuateVik._5WPF
 
         public static void RunProgress(UIDocument uidoc, string stt = "App Running")
         {
+            // A progress window still open from an earlier call is closed before its thread
+            // reference is replaced.
+            StopProgress();
             UiDoc = uidoc;
             _stt = stt;
             RunProgressThread();
@@ -38,11 +44,9 @@ namespace QuateVik._5WPF
         {
             UiDoc = uidoc;
             _stt = stt;
-            // This starts the version-check thread, not the progress window, so the pause and
-            // shutdown apply to that thread.
-            RunThread();
+            RunProgressThread();
             Thread.Sleep(milliseconds);
-            Dispatcher.FromThread(thread)?.InvokeShutdown();
+            StopProgress();
         }
 
         private static void ShowProgressBarForm()
@@ -87,9 +91,11 @@ namespace QuateVik._5WPF
 
         private static void ShowSubForm()
         {
-            // After the version check, the loop keeps the thread alive for any window it opened;
-            // nothing here shuts it down.
-            CheckVersionCmd.CheckVersion();
+            // After the version check, the loop keeps the thread alive for the notice it opened,
+            // and ends when the notice closes; without a notice there is no loop.
+            var notice = CheckVersionCmd.CheckVersion();
+            if (notice == null) return;
+            notice.Closed += (sender, e) => notice.Dispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
 
             // Starts this thread's message loop. This message loop will run until the dispatcher is shutdown.
             Dispatcher.Run();
@@ -97,10 +103,11 @@ namespace QuateVik._5WPF
 
         private static void RunThread()
         {
-            thread = new Thread(ShowSubForm);
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
+            // Its own thread, so the progress window's thread reference is kept.
+            var versionThread = new Thread(ShowSubForm);
+            versionThread.SetApartmentState(ApartmentState.STA);
+            versionThread.IsBackground = true;
+            versionThread.Start();
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using QuateVik._5WPF;
 
 namespace QuateVik.Lib.Auth
@@ -8,9 +9,10 @@ namespace QuateVik.Lib.Auth
         /// <summary>
         /// Runs at the end of every command: sends the run's usage record, and when the service
         /// answers with a version newer than this one, tells where to get it. The notice is not
-        /// modal; the caller's dispatcher loop keeps it open. An unreachable service shows nothing.
+        /// modal; the caller's dispatcher loop keeps it open. Returns the notice, or null when none
+        /// is shown, as when the service can't be reached.
         /// </summary>
-        public static void CheckVersion()
+        public static Window CheckVersion()
         {
             string newest;
             try
@@ -19,15 +21,19 @@ namespace QuateVik.Lib.Auth
             }
             catch (Exception)
             {
-                return;
+                return null;
             }
 
             if (Version.TryParse(newest, out var newestVersion)
                 && Version.TryParse(InitializeUtils.AssemVersion, out var version)
                 && newestVersion > version)
             {
-                new WarningDialogue("A new version (" + newest + ") of the add-in is available.\nPlease download it at:").Show();
+                var notice = new WarningDialogue("A new version (" + newest + ") of the add-in is available.\nPlease download it at:");
+                notice.Show();
+                return notice;
             }
+
+            return null;
         }
     }
 }

@@ -19,8 +19,9 @@ namespace QuateVik._1Layout.WPF_2_Window
     public partial class SheetListWpf : MetroWindow
     {
         /// <summary>
-        /// Saved tick state. selectedSheet holds one flag per row, in AllViewsExtension order, so
-        /// it only lines up with the rows when docTitle and sheetCount both match.
+        /// Saved tick state. selectedSheet holds one flag per row, in sheet-number order whatever
+        /// order the grid shows, so it only lines up with the rows when docTitle and sheetCount
+        /// both match.
         /// </summary>
         public class EvvaliaVuiVe
         {
@@ -69,9 +70,9 @@ namespace QuateVik._1Layout.WPF_2_Window
             _vm.PaperSizeList = _vm.PaperSizeList.Distinct().ToList();
             _vm.SePaperSize = _vm.PaperSizeList.FirstOrDefault();
 
-            // Keeps the unfiltered collection for the paper-size filter. ReSortList refills
-            // _vm.AllViewsExtension in place, so while no filter is applied this instance follows
-            // the new order.
+            // Keeps the unfiltered collection for the paper-size filter. ReSortList refills it in
+            // place and filters it again, so while no filter is applied this instance follows the
+            // new order.
             _allCollection = _vm.AllViewsExtension;
             // The highlighted rows, which a tick on one of them ticks together.
             DataGridDWG.SelectionChanged += (sender, e) =>
@@ -170,7 +171,7 @@ namespace QuateVik._1Layout.WPF_2_Window
 
             // New row objects replace the old ones, so ticks held on the old objects are not
             // carried over.
-            _vm.AllViewsExtension.Clear();
+            _allCollection.Clear();
 
             var paperData = ViewTools.GetPaperSizeEachSheet(_vm.Doc, _vm.AllSheetViews);
             foreach (ViewSheet viewSheet in _vm.AllSheetViews)
@@ -187,7 +188,15 @@ namespace QuateVik._1Layout.WPF_2_Window
                     vs.Symbol = valStr ?? string.Empty;
                 }
 
-                _vm.AllViewsExtension.Add(vs);
+                _allCollection.Add(vs);
+            }
+
+            // A paper-size filter stays applied to the new order.
+            if (_vm.SePaperSize != "All")
+            {
+                _vm.AllViewsExtension = new ObservableCollection<ViewExtensionSheet>(_allCollection
+                    .Where(sheet => sheet.PaperSize == _vm.SePaperSize).ToList());
+                DataGridDWG.ItemsSource = _vm.AllViewsExtension;
             }
         }
 
@@ -200,7 +209,8 @@ namespace QuateVik._1Layout.WPF_2_Window
             _fullViewExtension = new ObservableCollection<ViewExtensionSheet>(_vm.AllViewsExtension
                 .Where(sc => sc.Name.Contains(SearchBox.Text)).ToList());
 
-            DataGridDWG.ItemsSource = _fullViewExtension;
+            // A cleared search shows the rows themselves again, which sorting refills.
+            DataGridDWG.ItemsSource = string.IsNullOrEmpty(SearchBox.Text) ? _vm.AllViewsExtension : _fullViewExtension;
             // Sorting, paper filter, save and load are disabled while a search text is present.
             if (string.IsNullOrEmpty(SearchBox.Text)) CustomSort.IsEnabled = true;
             else CustomSort.IsEnabled = false;
@@ -253,7 +263,7 @@ namespace QuateVik._1Layout.WPF_2_Window
                 var mv = new EvvaliaVuiVe();
                 mv.docTitle = _vm.Doc.Title;
                 mv.sheetCount = _vm.AllViewsExtension.Count;
-                mv.selectedSheet = _vm.AllViewsExtension.Select(v => v.IsSelected).ToList();
+                mv.selectedSheet = RowsInSheetOrder().Select(v => v.IsSelected).ToList();
 
                 var brown = new BrownSavePath();
                 // Nothing is written when this returns false. The chosen path is read back from
@@ -278,7 +288,7 @@ namespace QuateVik._1Layout.WPF_2_Window
                 var mv = new EvvaliaVuiVe();
                 mv.docTitle = _vm.Doc.Title;
                 mv.sheetCount = _vm.AllViewsExtension.Count;
-                mv.selectedSheet = _vm.AllViewsExtension.Select(v => v.IsSelected).ToList();
+                mv.selectedSheet = RowsInSheetOrder().Select(v => v.IsSelected).ToList();
                 var json = JsonConvert.SerializeObject(mv, Formatting.Indented);
                 // One file serves every project and is overwritten on each OK, so only the last
                 // project is remembered. Failures are ignored so OK still closes.
@@ -302,12 +312,19 @@ namespace QuateVik._1Layout.WPF_2_Window
                 if (_vm.AllViewsExtension.Count != mv.sheetCount) return;
 
                 // Zip stops at the shorter sequence. ToArray forces the assignments to run.
-                _vm.AllViewsExtension.Zip(mv.selectedSheet, (a, b) => a.IsSelected = b).ToArray();
+                RowsInSheetOrder().Zip(mv.selectedSheet, (a, b) => a.IsSelected = b).ToArray();
             }
             catch (Exception)
             {
             }
         }
+
+        /// <summary>
+        /// The rows in sheet-number order, in which ticks are saved and restored, so that a sort or
+        /// a drag does not move them onto other sheets.
+        /// </summary>
+        private IEnumerable<ViewExtensionSheet> RowsInSheetOrder() => _vm.AllViewsExtension
+            .OrderBy(sheet => sheet.SheetNumber.Length).ThenBy(s => s.SheetNumber, new SemiNumericComparer());
 
         private void Load_Btn(object sender, RoutedEventArgs e)
         {
@@ -323,7 +340,7 @@ namespace QuateVik._1Layout.WPF_2_Window
                 mv = JsonConvert.DeserializeObject<EvvaliaVuiVe>(json);
 
                 // The user may continue past either mismatch. Ticks are then applied by position
-                // up to the shorter length.
+                // in sheet-number order up to the shorter length.
                 if (_vm.Doc.Title != mv.docTitle)
                 {
                     var res = System.Windows.Forms.MessageBox.Show("The project name is different!\n" +
@@ -341,12 +358,10 @@ namespace QuateVik._1Layout.WPF_2_Window
                     if (res == System.Windows.Forms.DialogResult.No) return;
                 }
 
-                _vm.AllViewsExtension.Zip(mv.selectedSheet, (a, b) => a.IsSelected = b).ToArray();
+                RowsInSheetOrder().Zip(mv.selectedSheet, (a, b) => a.IsSelected = b).ToArray();
             }
             catch (Exception exception)
             {
-                // The window closes before the error is shown.
-                Close();
                 System.Windows.Forms.MessageBox.Show(exception.Message, string.Empty, System.Windows.Forms.MessageBoxButtons.OK,
                     System.Windows.Forms.MessageBoxIcon.Error);
             }
