@@ -159,9 +159,6 @@ namespace QuateVik._2Layout
                             }
                         }
 
-                        // A cancelled wait leaves AutoCAD holding the DLL, so the folder is deleted
-                        // only once it has closed.
-                        if (!CheckAcadRunning()) TargetObject.Folder().Delete(true);
                         break;
                     }
 
