@@ -16,8 +16,5 @@ namespace MaterialDesignThemes.Wpf
 
         public static void SetShadowDepth(DependencyObject element, ShadowDepth value) =>
             element.SetValue(ShadowDepthProperty, value);
-
-        public static ShadowDepth GetShadowDepth(DependencyObject element) =>
-            (ShadowDepth)element.GetValue(ShadowDepthProperty);
     }
 }

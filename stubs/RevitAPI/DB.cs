@@ -536,10 +536,6 @@ namespace Autodesk.Revit.DB
         {
         }
 
-        public void Assimilate()
-        {
-        }
-
         public void RollBack()
         {
         }

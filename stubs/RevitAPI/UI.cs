@@ -1,10 +1,9 @@
 // Stand-in for the Revit API's Autodesk.Revit.UI (RevitAPIUI.dll), which can't be had here: the
 // command and application interfaces, the user interface session that a command gets, a posted
-// command that is recorded, and a task dialog that prints its text and command links and reads the
+// command that is printed, and a task dialog that prints its text and command links and reads the
 // number of the chosen link from standard input.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.UI
@@ -88,10 +87,8 @@ namespace Autodesk.Revit.UI
         public UIDocument ActiveUIDocument { get; set; }
         public IntPtr MainWindowHandle => IntPtr.Zero;
 
-        /// <summary>The commands posted to run after the add-in returns, in order.</summary>
-        public List<RevitCommandId> PostedCommands { get; } = new List<RevitCommandId>();
-
-        public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId);
+        /// <summary>Revit runs a posted command after the add-in returns; here it is printed.</summary>
+        public void PostCommand(RevitCommandId commandId) => Console.WriteLine("Posted command: " + commandId.Command);
 
         public UIDocument OpenAndActivateDocument(ModelPath modelPath, OpenOptions options, bool detachAndPrompt) =>
             ActiveUIDocument = new UIDocument(this, Application.OpenDocumentFile(modelPath, options));
@@ -110,12 +107,10 @@ namespace Autodesk.Revit.UI
         public Selection Selection { get; } = new Selection();
     }
 
+    /// <summary>Nothing is selected in the stand-in model.</summary>
     public class Selection
     {
-        private List<ElementId> _ids = new List<ElementId>();
-
-        public ICollection<ElementId> GetElementIds() => _ids.ToList();
-        public void SetElementIds(ICollection<ElementId> ids) => _ids = ids.ToList();
+        public ICollection<ElementId> GetElementIds() => new List<ElementId>();
     }
 
     public class TaskDialog
