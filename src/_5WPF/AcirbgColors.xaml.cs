@@ -7,7 +7,7 @@ using QuateVik.Lib.CustomMn;
 
 namespace QuateVik._5WPF;
 /// <summary>
-///     Interaction logic for AciColors.xaml
+///     Interaction logic for AcirbgColors.xaml
 /// </summary>
 public partial class AcirbgColors
 {
