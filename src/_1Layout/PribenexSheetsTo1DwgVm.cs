@@ -246,7 +246,7 @@ namespace QuateVik._1Layout
         /// Returns true only when the user confirms the dialog, and in that case Pathx holds the
         /// chosen full path. Cancelling leaves Pathx unchanged.
         /// </summary>
-        public bool BrownSavePath()
+        public bool BrowseSavePath()
         {
             // The default file name is the document title plus a six-digit month-day-year stamp,
             // such as "Title_031524".

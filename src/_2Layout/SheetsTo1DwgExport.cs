@@ -66,7 +66,7 @@ namespace QuateVik._2Layout
 
             while (!Path.IsPathRooted(vm.Pathx) || !Directory.Exists(Path.GetDirectoryName(vm.Pathx)))
             {
-                if (!vm.BrownSavePath()) return;
+                if (!vm.BrowseSavePath()) return;
             }
 
             var targetPath = overwrite ? vm.Pathx : FreePath(vm.Pathx);

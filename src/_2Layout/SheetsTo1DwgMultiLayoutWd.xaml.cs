@@ -43,7 +43,7 @@ namespace QuateVik._2Layout
 
         private void Browse_btn(object sender, RoutedEventArgs e)
         {
-            _vm.BrownSavePath();
+            _vm.BrowseSavePath();
         }
 
         public void btnOk_Click(object sender, RoutedEventArgs e)

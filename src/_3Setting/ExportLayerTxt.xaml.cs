@@ -51,12 +51,12 @@ namespace QuateVik._3Setting
 
         private void TransferDwgSettings(object sender, RoutedEventArgs e)
         {
-            bool opendoc = new BrownSavePath().BrownOpenRevitFile();
+            bool opendoc = new BrowseSavePath().BrowseOpenRevitFile();
             if (!opendoc) return;
             
             // The other model is opened from the path chosen in the file dialog; it must be closed
             // on every exit below or it stays open in the session.
-            var otherDoc = (Document)OpenDocs.OpenDocumentFile(_vm.UiApp, BrownSavePath.PathX,
+            var otherDoc = (Document)OpenDocs.OpenDocumentFile(_vm.UiApp, BrowseSavePath.PathX,
                 false, false, true, false);
             // Picking the current model's own file is rejected here, before any transaction is
             // started.
@@ -105,7 +105,7 @@ namespace QuateVik._3Setting
 
         private void ExportLayers_btn(object sender, RoutedEventArgs e)
         {
-            bool savefile = new BrownSavePath().BrownSaveLayerFile();
+            bool savefile = new BrowseSavePath().BrowseSaveLayerFile();
             if (!savefile) return;
 
             var sb = new System.Text.StringBuilder();
@@ -142,14 +142,14 @@ namespace QuateVik._3Setting
                 }
             }
 
-            File.WriteAllText(BrownSavePath.ExportFileTxt, sb.ToString());
+            File.WriteAllText(BrowseSavePath.ExportFileTxt, sb.ToString());
             // Opens the written file with the program the shell associates with .txt.
-            System.Diagnostics.Process.Start(BrownSavePath.ExportFileTxt);
+            System.Diagnostics.Process.Start(BrowseSavePath.ExportFileTxt);
         }
 
         private void ButtonBase_OnClick(object sender, RoutedEventArgs e)
         {
-            bool opfile = new BrownSavePath().BrownOpenLayerFile();
+            bool opfile = new BrowseSavePath().BrowseOpenLayerFile();
             if (!opfile) return;
             
             var exportOptions = DWGExportOptions.GetPredefinedOptions(_vm.Doc, _vm.SelectedSL);
@@ -159,7 +159,7 @@ namespace QuateVik._3Setting
                 // The layer table is read back and written again after LayerMapping is set, so the
                 // table loaded from the chosen file is stored in the options before they are
                 // copied into the named setting.
-                exportOptions.LayerMapping = BrownSavePath.ExportFileTxt;
+                exportOptions.LayerMapping = BrowseSavePath.ExportFileTxt;
                 // Re-Set Export Layer Table
                 var layerTb = exportOptions.GetExportLayerTable();
                 exportOptions.SetExportLayerTable(layerTb);

@@ -137,7 +137,7 @@ namespace QuateVik._3Setting
             DimColor.cboboxColors.SelectedIndex = garvoRio.DimIndex;
             TbColor.cboboxColors.SelectedIndex = garvoRio.TbIndex;
             LoadingText = garvoRio.LoadingText;
-            // Shows the name of the picked image, not the stored copy, whose name btnBrown_Click
+            // Shows the name of the picked image, not the stored copy, whose name btnBrowse_Click
             // fixes.
             BannerPath.Text = garvoRio.FileName;
             fileName = garvoRio.FileName;
@@ -227,20 +227,20 @@ namespace QuateVik._3Setting
         public string LoadingText { get; set; }
         public bool ImageSourceCheck { get; set; }
 
-        private void btnBrown_Click(object sender,
+        private void btnBrowse_Click(object sender,
             System.Windows.RoutedEventArgs e)
         {
             // The picked image is copied into the app folder under its own name and then renamed
             // to a fixed name. For example, logo.png ends up as QuateVik.png.
-            var browse = new BrownSavePath().BrownOpenImg(false);
+            var browse = new BrowseSavePath().BrowseOpenImg(false);
             if (browse)
             {
-                fileName = System.IO.Path.GetFileName(BrownSavePath.PathX);
+                fileName = System.IO.Path.GetFileName(BrowseSavePath.PathX);
                 BannerPath.Text = fileName;
 
                 bannerPath = Path.Combine(AppFolder.AppFolderInfo.FullName, fileName);
 
-                File.Copy(BrownSavePath.PathX, bannerPath, true);
+                File.Copy(BrowseSavePath.PathX, bannerPath, true);
 
                 string ext = System.IO.Path.GetExtension(bannerPath);
 

@@ -45,14 +45,14 @@ namespace QuateVik._3Setting
                 form.Show();
                 form.Top = 100;
                 
-                bool opendoc = new BrownSavePath().BrownOpenRevitFile();
+                bool opendoc = new BrowseSavePath().BrowseOpenRevitFile();
                 if (!opendoc)
                 {
                     form.Close();
                     return;
                 }
 
-                otherDoc = (Document)OpenDocs.OpenDocumentFile(_vm.UiApp, BrownSavePath.PathX,
+                otherDoc = (Document)OpenDocs.OpenDocumentFile(_vm.UiApp, BrowseSavePath.PathX,
                     false, false, true, false);
                 // Comparing paths catches the case where the chosen file is the model already
                 // open.
@@ -130,7 +130,7 @@ namespace QuateVik._3Setting
 
         private void ButtonBase_OnClick(object sender, RoutedEventArgs e)
         {
-            bool opfile = new BrownSavePath().BrownOpenLayerFile();
+            bool opfile = new BrowseSavePath().BrowseOpenLayerFile();
             if (!opfile) return;
             
             // Throws if SelectedSL names no existing setting.
@@ -138,7 +138,7 @@ namespace QuateVik._3Setting
             using (var t = new Transaction(_vm.Doc))
             {
                 t.Start("New LayerMapping");
-                exportOptions.LayerMapping = BrownSavePath.ExportFileTxt;
+                exportOptions.LayerMapping = BrowseSavePath.ExportFileTxt;
                 // Re-Set Export Layer Table
                 var layerTb = exportOptions.GetExportLayerTable();
                 exportOptions.SetExportLayerTable(layerTb);

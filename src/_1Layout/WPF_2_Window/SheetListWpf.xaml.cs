@@ -265,14 +265,14 @@ namespace QuateVik._1Layout.WPF_2_Window
                 mv.sheetCount = _vm.AllViewsExtension.Count;
                 mv.selectedSheet = RowsInSheetOrder().Select(v => v.IsSelected).ToList();
 
-                var brown = new BrownSavePath();
+                var browse = new BrowseSavePath();
                 // Nothing is written when this returns false. The chosen path is read back from
-                // BrownSavePath.SollevoPath.
-                var b = brown.BrownSaveSollevoFile(false, _vm.Doc.Title + " Sheet list");
+                // BrowseSavePath.SollevoPath.
+                var b = browse.BrowseSaveSollevoFile(false, _vm.Doc.Title + " Sheet list");
                 if (!b) return;
 
                 var json = JsonConvert.SerializeObject(mv, Formatting.Indented);
-                File.WriteAllText(BrownSavePath.SollevoPath, json);
+                File.WriteAllText(BrowseSavePath.SollevoPath, json);
             }
             catch (Exception exception)
             {
@@ -330,11 +330,11 @@ namespace QuateVik._1Layout.WPF_2_Window
         {
             try
             {
-                var brown = new BrownSavePath();
-                var b = brown.BrownOpenSaveSollevoFile();
+                var browse = new BrowseSavePath();
+                var b = browse.BrowseOpenSaveSollevoFile();
                 if (!b) return;
 
-                var sDataPath = BrownSavePath.SollevoPath;
+                var sDataPath = BrowseSavePath.SollevoPath;
                 var json = File.ReadAllText(sDataPath);
                 var mv = new EvvaliaVuiVe();
                 mv = JsonConvert.DeserializeObject<EvvaliaVuiVe>(json);

@@ -7,7 +7,7 @@ namespace QuateVik.Lib.Others
     /// field its callers read: SollevoPath for a sheet tick list, PathX for a model or an image,
     /// ExportFileTxt for a layer file. Cancelling leaves the field unchanged.
     /// </summary>
-    public class BrownSavePath
+    public class BrowseSavePath
     {
         public static string SollevoPath;
         public static string PathX;
@@ -16,34 +16,34 @@ namespace QuateVik.Lib.Others
         private const string SollevoFilter = "Sheet list files (*.sollevo)|*.sollevo|All files (*.*)|*.*";
         private const string LayerFilter = "Text files (*.txt)|*.txt|All files (*.*)|*.*";
 
-        public bool BrownSaveSollevoFile(bool checkFileExists, string fileName)
+        public bool BrowseSaveSollevoFile(bool checkFileExists, string fileName)
         {
             var dlg = new SaveFileDialog { CheckFileExists = checkFileExists, FileName = fileName };
             return Pick(dlg, "Save Sheet List", "sollevo", SollevoFilter, ref SollevoPath);
         }
 
-        public bool BrownOpenSaveSollevoFile()
+        public bool BrowseOpenSaveSollevoFile()
         {
             return Pick(new OpenFileDialog(), "Open Sheet List", "sollevo", SollevoFilter, ref SollevoPath);
         }
 
-        public bool BrownOpenRevitFile()
+        public bool BrowseOpenRevitFile()
         {
             return Pick(new OpenFileDialog(), "Open Revit File", "rvt", "Revit files (*.rvt)|*.rvt", ref PathX);
         }
 
-        public bool BrownOpenImg(bool multiselect)
+        public bool BrowseOpenImg(bool multiselect)
         {
             return Pick(new OpenFileDialog { Multiselect = multiselect }, "Open Image", "png",
                 "Image files (*.png;*.jpg;*.jpeg;*.bmp)|*.png;*.jpg;*.jpeg;*.bmp", ref PathX);
         }
 
-        public bool BrownSaveLayerFile()
+        public bool BrowseSaveLayerFile()
         {
             return Pick(new SaveFileDialog(), "Save Layers", "txt", LayerFilter, ref ExportFileTxt);
         }
 
-        public bool BrownOpenLayerFile()
+        public bool BrowseOpenLayerFile()
         {
             return Pick(new OpenFileDialog(), "Open Layers", "txt", LayerFilter, ref ExportFileTxt);
         }
