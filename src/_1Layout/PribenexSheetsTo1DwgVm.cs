@@ -415,15 +415,15 @@ namespace QuateVik._1Layout
 
 
         /// <summary>
-        /// Saves the options held in EvvaliaVuive to AppFolder.OneLayoutFt as indented JSON.
+        /// Saves the options held in SavedOptions to AppFolder.OneLayoutFt as indented JSON.
         /// Options such as CombineText and RunAcadSilent are not written. Any failure while writing
         /// is swallowed, so the caller is never told whether the save happened.
         /// </summary>
-        public void EvvaliaVuiVe()
+        public void WriteJson()
         {
             try
             {
-                var data = new EvvaliaVuive();
+                var data = new SavedOptions();
                 data.SelectView = SelectView;
                 data.ViewSet = ViewSet;
                 data.OpenFile = OpenFile;
@@ -455,7 +455,7 @@ namespace QuateVik._1Layout
         }
 
         /// <summary>
-        /// Restores the options written by EvvaliaVuiVe. If the file is missing or unreadable, the
+        /// Restores the options written by WriteJson. If the file is missing or unreadable, the
         /// exception is swallowed and the constructor defaults remain in place.
         /// </summary>
         public void ReadJson()
@@ -464,11 +464,11 @@ namespace QuateVik._1Layout
             {
                 var getJson = File.ReadAllText(AppFolder.OneLayoutFt);
 
-                var data = new EvvaliaVuive();
+                var data = new SavedOptions();
                 // DeserializeObject returns null for a file whose content is "null". The property
                 // reads that follow then throw, and the catch swallows the exception, leaving any
                 // values that were already assigned.
-                data = JsonConvert.DeserializeObject<EvvaliaVuive>(getJson);
+                data = JsonConvert.DeserializeObject<SavedOptions>(getJson);
                 SelectView = data.SelectView;
                 ViewSet = data.ViewSet;
                 OpenFile = data.OpenFile;
@@ -500,7 +500,7 @@ namespace QuateVik._1Layout
         /// Holds the options persisted between sessions. The field names match the view model
         /// properties, and these names are the JSON keys in the saved file.
         /// </summary>
-        public class EvvaliaVuive
+        public class SavedOptions
         {
             public bool BarOnTop;
 

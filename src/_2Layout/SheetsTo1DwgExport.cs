@@ -70,7 +70,7 @@ namespace QuateVik._2Layout
             }
 
             var targetPath = overwrite ? vm.Pathx : FreePath(vm.Pathx);
-            vm.EvvaliaVuiVe();
+            vm.WriteJson();
 
             vm.SelectedViewsExtension = rows;
             new OptimizeExporting(vm);

@@ -117,7 +117,7 @@ namespace QuateVik._3Setting
             }
         }
         
-        public class GarvoRio
+        public class GeneralSettingsData
         {
             public ExportUnit SeUnit;
             public int VpIndex;
@@ -139,7 +139,7 @@ namespace QuateVik._3Setting
             try
             {
                 string json = File.ReadAllText(QuateVik.Lib.CustomMn.AppFolder.GeneralSettings);
-                var setting = JsonConvert.DeserializeObject<GarvoRio>(json);
+                var setting = JsonConvert.DeserializeObject<GeneralSettingsData>(json);
                 // If the JSON is "null", the object is null and the catch keeps the defaults;
                 // missing fields read as 0, so their colours become 1.
                 targetUnit = setting.SeUnit;

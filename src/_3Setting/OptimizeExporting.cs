@@ -101,9 +101,9 @@ namespace QuateVik._3Setting
             // A view's display style is part of the model, so it changes inside a transaction.
             using var t = new Transaction(_viewModel.Doc);
             t.Start("Change visual style");
-            foreach (var sheets in viewSheets)
+            foreach (var sheet in viewSheets)
             {
-                var viewsOnSheets = sheets.GetAllPlacedViews();
+                var viewsOnSheets = sheet.GetAllPlacedViews();
 
                 foreach (var single in viewsOnSheets)
                 {
@@ -159,17 +159,17 @@ namespace QuateVik._3Setting
         public void ReadJson()
         {
             var allText = File.ReadAllText(AppFolder.GeneralSettings);
-            var garvoRio = JsonConvert.DeserializeObject<GarvoRio>(allText);
-            ImportedElBl = garvoRio.ImportedElBl;
-            VsBl = garvoRio.VsBl;
-            HatchBl = garvoRio.HatchBl;
-            SeVs = garvoRio.SeVs;
+            var settings = JsonConvert.DeserializeObject<GeneralSettingsData>(allText);
+            ImportedElBl = settings.ImportedElBl;
+            VsBl = settings.VsBl;
+            HatchBl = settings.HatchBl;
+            SeVs = settings.SeVs;
         }
 
         /// <summary>
         /// Holds only the four flags, so the other keys written by the window are ignored on read.
         /// </summary>
-        public class GarvoRio
+        public class GeneralSettingsData
         {
             public bool ImportedElBl;
             public bool VsBl;

@@ -125,37 +125,37 @@ namespace QuateVik._3Setting
         public void ReadJson()
         {
             var allText = File.ReadAllText(AppFolder.GeneralSettings);
-            var garvoRio = JsonConvert.DeserializeObject<GarvoRio>(allText);
-            ImportedElBl = garvoRio.ImportedElBl;
-            VsBl = garvoRio.VsBl;
-            HatchBl = garvoRio.HatchBl;
-            SeVs = garvoRio.SeVs;
+            var settings = JsonConvert.DeserializeObject<GeneralSettingsData>(allText);
+            ImportedElBl = settings.ImportedElBl;
+            VsBl = settings.VsBl;
+            HatchBl = settings.HatchBl;
+            SeVs = settings.SeVs;
             // This is the enum name as text. It must equal a UnitList entry, or WriteJSon's
             // IndexOf returns -1 and the indexer throws.
-            SeUnit = garvoRio.SeUnit.ToString();
-            VpColor.cboboxColors.SelectedIndex = garvoRio.VpIndex;
-            DimColor.cboboxColors.SelectedIndex = garvoRio.DimIndex;
-            TbColor.cboboxColors.SelectedIndex = garvoRio.TbIndex;
-            LoadingText = garvoRio.LoadingText;
+            SeUnit = settings.SeUnit.ToString();
+            VpColor.cboboxColors.SelectedIndex = settings.VpIndex;
+            DimColor.cboboxColors.SelectedIndex = settings.DimIndex;
+            TbColor.cboboxColors.SelectedIndex = settings.TbIndex;
+            LoadingText = settings.LoadingText;
             // Shows the name of the picked image, not the stored copy, whose name btnBrowse_Click
             // fixes.
-            BannerPath.Text = garvoRio.FileName;
-            fileName = garvoRio.FileName;
-            ImageHeight = garvoRio.ImageHeight;
-            ImageWidth = garvoRio.ImageWidth;
-            DestFileName = garvoRio.DestFileName;
-            ImageSourceCheck = garvoRio.ImageSourceCk;
-            CtFontSize = garvoRio.CtFontSize;
-            CtFontFamily = garvoRio.CtFontFamily;
-            CtFontStretch = garvoRio.CtFontStretch;
-            CtFontWeight = garvoRio.CtFontWeight;
-            CtFontStyle = garvoRio.CtFontStyle;
+            BannerPath.Text = settings.FileName;
+            fileName = settings.FileName;
+            ImageHeight = settings.ImageHeight;
+            ImageWidth = settings.ImageWidth;
+            DestFileName = settings.DestFileName;
+            ImageSourceCheck = settings.ImageSourceCk;
+            CtFontSize = settings.CtFontSize;
+            CtFontFamily = settings.CtFontFamily;
+            CtFontStretch = settings.CtFontStretch;
+            CtFontWeight = settings.CtFontWeight;
+            CtFontStyle = settings.CtFontStyle;
         }
 
 
         /// <summary>
         /// Rewrites the whole settings file. OptimizeExporting reads ImportedElBl, VsBl, HatchBl
-        /// and SeVs from it by field name, so those names must match in both GarvoRio
+        /// and SeVs from it by field name, so those names must match in both GeneralSettingsData
         /// classes.
         /// </summary>
         public void WriteJSon()
@@ -164,31 +164,31 @@ namespace QuateVik._3Setting
             _tbIndex = TbColor.cboboxColors.SelectedIndex;
             _dimIndex = DimColor.cboboxColors.SelectedIndex;
 
-            var garvoRio = new GarvoRio();
-            garvoRio.ImportedElBl = ImportedElBl;
-            garvoRio.VsBl = VsBl;
-            garvoRio.HatchBl = HatchBl;
-            garvoRio.SeVs = SeVs;
+            var settings = new GeneralSettingsData();
+            settings.ImportedElBl = ImportedElBl;
+            settings.VsBl = VsBl;
+            settings.HatchBl = HatchBl;
+            settings.SeVs = SeVs;
             // Display text is mapped back to the enum by position. For example, the string at
             // UnitList[3] becomes _exportUnits[3].
-            garvoRio.SeUnit = _exportUnits[UnitList.IndexOf(SeUnit)];
-            garvoRio.VpIndex = _vpIndex;
-            garvoRio.TbIndex = _tbIndex;
-            garvoRio.DimIndex = _dimIndex;
-            garvoRio.LoadingText = LoadingText;
-            garvoRio.bannerPath = DestFileName;
-            garvoRio.FileName = fileName;
-            garvoRio.ImageHeight = ImageHeight;
-            garvoRio.ImageWidth = ImageWidth;
-            garvoRio.DestFileName = DestFileName;
-            garvoRio.ImageSourceCk = ImageSourceCheck;
-            garvoRio.CtFontFamily = CtFontFamily;
-            garvoRio.CtFontWeight = CtFontWeight;
-            garvoRio.CtFontStretch = CtFontStretch;
-            garvoRio.CtFontStyle = CtFontStyle;
-            garvoRio.CtFontSize = CtFontSize;
+            settings.SeUnit = _exportUnits[UnitList.IndexOf(SeUnit)];
+            settings.VpIndex = _vpIndex;
+            settings.TbIndex = _tbIndex;
+            settings.DimIndex = _dimIndex;
+            settings.LoadingText = LoadingText;
+            settings.bannerPath = DestFileName;
+            settings.FileName = fileName;
+            settings.ImageHeight = ImageHeight;
+            settings.ImageWidth = ImageWidth;
+            settings.DestFileName = DestFileName;
+            settings.ImageSourceCk = ImageSourceCheck;
+            settings.CtFontFamily = CtFontFamily;
+            settings.CtFontWeight = CtFontWeight;
+            settings.CtFontStretch = CtFontStretch;
+            settings.CtFontStyle = CtFontStyle;
+            settings.CtFontSize = CtFontSize;
 
-            var json = JsonConvert.SerializeObject(garvoRio, Formatting.Indented);
+            var json = JsonConvert.SerializeObject(settings, Formatting.Indented);
             File.WriteAllText(AppFolder.GeneralSettings, json);
         }
 
@@ -299,9 +299,10 @@ namespace QuateVik._3Setting
 
         /// <summary>
         /// This is the shape of the settings file, and field names are the JSON keys.
-        /// OptimizeExporting.GarvoRio reads the first four fields back under the same names.
+        /// OptimizeExporting.GeneralSettingsData reads the first four fields back under the same
+        /// names.
         /// </summary>
-        public class GarvoRio
+        public class GeneralSettingsData
         {
             public bool ImportedElBl;
             public bool VsBl;

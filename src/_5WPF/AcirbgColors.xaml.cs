@@ -25,9 +25,7 @@ public partial class AcirbgColors
         
         foreach (var item in AciColors.ACItoRGBLookup())
         {
-            var color = AciColors.GetColorName(item.Value, item.Key);
-            var colorName = new ColorInfo(color, item.Value);
-            colors.Add(colorName);
+            colors.Add(new ColorInfo(AciColors.GetColorName(item.Value, item.Key), item.Value));
         }
         
         cboboxColors.ItemsSource = colors;

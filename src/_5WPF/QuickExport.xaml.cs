@@ -34,7 +34,7 @@ namespace QuateVik._5WPF
             // Removes the default MaterialDesign drop shadow so the window draws flat.
             ShadowAssist.SetShadowDepth(this, ShadowDepth.Depth0);
             Icon = sollevoConstraint.IconWindow;
-            GuildImage.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(System.IO.Path.Combine(sollevoConstraint.ImageFolder,"QuickExportGuide.png")));
+            GuideImage.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(System.IO.Path.Combine(sollevoConstraint.ImageFolder,"QuickExportGuide.png")));
             WaitingWd.Title = "Quick Export - Ver: " + InitializeUtils.AssemVersion;
             var workAreaWidth = SystemParameters.PrimaryScreenWidth;
             // Centres horizontally on the primary screen only; on a multi-monitor setup the window

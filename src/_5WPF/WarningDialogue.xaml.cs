@@ -15,12 +15,12 @@ namespace QuateVik._5WPF
         private readonly MNConstraint sollevoConstraint = new MNConstraint();
 
         // ReSharper disable once MemberCanBePrivate.Global
-        public WarningDialogue(string waringText = "The [AutoCAD] Merge Sheets add-in could not be automatically installed (free version).\nPlease download the premium version (trial) at:")
+        public WarningDialogue(string warningText = "The [AutoCAD] Merge Sheets add-in could not be automatically installed (free version).\nPlease download the premium version (trial) at:")
         {
             InitializeComponent();
             ShadowAssist.SetShadowDepth(this, ShadowDepth.Depth0);
             Icon = sollevoConstraint.IconWindow;
-            MainWarning.Text = waringText;
+            MainWarning.Text = warningText;
         }
 
         private void HandleRequestNavigate1(object sender, RequestNavigateEventArgs e)

@@ -26,7 +26,7 @@ namespace QuateVik._5WPF
         public FontWeight CtFontWeight;
         public FontStyle CtFontStyle;
 
-        public class GarvoRio
+        public class GeneralSettingsData
         {
             public string LoadingText;
             public bool ImageSourceCk;
@@ -84,20 +84,20 @@ namespace QuateVik._5WPF
         public void ReadJson()
         {
             var jsonString = File.ReadAllText(AppFolder.GeneralSettings);
-            // Deserialises into GarvoRio; a null result, for instance from a file containing only
-            // "null", throws on the next line and is caught by the constructor.
-            var mmm = JsonConvert.DeserializeObject<GarvoRio>(jsonString);
+            // Deserialises into GeneralSettingsData; a null result, for instance from a file
+            // containing only "null", throws on the next line and is caught by the constructor.
+            var settings = JsonConvert.DeserializeObject<GeneralSettingsData>(jsonString);
 
-            LoadingText = mmm.LoadingText;
-            ImageHeight = mmm.ImageHeight;
-            ImageWidth = mmm.ImageWidth;
-            DestFileName = mmm.DestFileName;
-            ImageSourceCheck = mmm.ImageSourceCk;
-            CtFontFamily = mmm.CtFontFamily;
-            CtFontStretch = mmm.CtFontStretch;
-            CtFontStyle = mmm.CtFontStyle;
-            CtFontWeight = mmm.CtFontWeight;
-            CtFontSize = mmm.CtFontSize;
+            LoadingText = settings.LoadingText;
+            ImageHeight = settings.ImageHeight;
+            ImageWidth = settings.ImageWidth;
+            DestFileName = settings.DestFileName;
+            ImageSourceCheck = settings.ImageSourceCk;
+            CtFontFamily = settings.CtFontFamily;
+            CtFontStretch = settings.CtFontStretch;
+            CtFontStyle = settings.CtFontStyle;
+            CtFontWeight = settings.CtFontWeight;
+            CtFontSize = settings.CtFontSize;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

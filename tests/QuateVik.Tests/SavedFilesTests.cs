@@ -21,7 +21,7 @@ namespace QuateVik.Tests
             vm.DisableXref = false;
             vm.SeFileName = 2;
 
-            vm.EvvaliaVuiVe();
+            vm.WriteJson();
             var restored = Model.NewViewModel(doc);
             restored.ReadJson();
 

@@ -29,10 +29,10 @@ namespace QuateVik.Lib.DataGrid
         {
             // When the sheet-number parameter yields no text, the view is not on a sheet and the
             // label leaves out the sheet part.
-            var sheeName = v.get_Parameter(BuiltInParameter.VIEWPORT_SHEET_NUMBER).AsString();
-            if (sheeName != null)
+            var sheetNumber = v.get_Parameter(BuiltInParameter.VIEWPORT_SHEET_NUMBER).AsString();
+            if (sheetNumber != null)
             {
-                Name = v.Name + " - (" + v.ViewType.ToString() + " View) - (On Sheet " + sheeName + ")";
+                Name = v.Name + " - (" + v.ViewType.ToString() + " View) - (On Sheet " + sheetNumber + ")";
             }
             else
             {

@@ -23,7 +23,7 @@ namespace QuateVik._1Layout.WPF_2_Window
         /// order the grid shows, so it only lines up with the rows when docTitle and sheetCount
         /// both match.
         /// </summary>
-        public class EvvaliaVuiVe
+        public class SavedTicks
         {
             public string docTitle;
             public int sheetCount;
@@ -260,7 +260,7 @@ namespace QuateVik._1Layout.WPF_2_Window
         {
             try
             {
-                var mv = new EvvaliaVuiVe();
+                var mv = new SavedTicks();
                 mv.docTitle = _vm.Doc.Title;
                 mv.sheetCount = _vm.AllViewsExtension.Count;
                 mv.selectedSheet = RowsInSheetOrder().Select(v => v.IsSelected).ToList();
@@ -285,7 +285,7 @@ namespace QuateVik._1Layout.WPF_2_Window
         {
             try
             {
-                var mv = new EvvaliaVuiVe();
+                var mv = new SavedTicks();
                 mv.docTitle = _vm.Doc.Title;
                 mv.sheetCount = _vm.AllViewsExtension.Count;
                 mv.selectedSheet = RowsInSheetOrder().Select(v => v.IsSelected).ToList();
@@ -304,8 +304,8 @@ namespace QuateVik._1Layout.WPF_2_Window
             try
             {
                 var json = File.ReadAllText(AppFolder.SheetListMem);
-                var mv = new EvvaliaVuiVe();
-                mv = JsonConvert.DeserializeObject<EvvaliaVuiVe>(json);
+                var mv = new SavedTicks();
+                mv = JsonConvert.DeserializeObject<SavedTicks>(json);
 
                 // On a title or count mismatch the memory is skipped silently.
                 if (_vm.Doc.Title != mv.docTitle) return;
@@ -336,8 +336,8 @@ namespace QuateVik._1Layout.WPF_2_Window
 
                 var sDataPath = BrowseSavePath.SollevoPath;
                 var json = File.ReadAllText(sDataPath);
-                var mv = new EvvaliaVuiVe();
-                mv = JsonConvert.DeserializeObject<EvvaliaVuiVe>(json);
+                var mv = new SavedTicks();
+                mv = JsonConvert.DeserializeObject<SavedTicks>(json);
 
                 // The user may continue past either mismatch. Ticks are then applied by position
                 // in sheet-number order up to the shorter length.
