@@ -86,10 +86,7 @@ namespace QuateVik._1Layout
 
             foreach (var sheetset in ViewSheetSets)
             {
-                var sheetName = sheetset.Name;
-
-
-                SheetSetList.Add(sheetName);
+                SheetSetList.Add(sheetset.Name);
             }
 
             // FirstOrDefault gives null when the document has no sheet sets. The same applies to
@@ -464,11 +461,10 @@ namespace QuateVik._1Layout
             {
                 var getJson = File.ReadAllText(AppFolder.OneLayoutFt);
 
-                var data = new SavedOptions();
                 // DeserializeObject returns null for a file whose content is "null". The property
                 // reads that follow then throw, and the catch swallows the exception, leaving any
                 // values that were already assigned.
-                data = JsonConvert.DeserializeObject<SavedOptions>(getJson);
+                var data = JsonConvert.DeserializeObject<SavedOptions>(getJson);
                 SelectView = data.SelectView;
                 ViewSet = data.ViewSet;
                 OpenFile = data.OpenFile;

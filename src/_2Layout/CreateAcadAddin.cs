@@ -32,7 +32,7 @@ namespace QuateVik._2Layout
                     return;
                 }
 
-                var haha = CopyObjects();
+                CopyObjects();
             }
             catch (Exception e)
             {

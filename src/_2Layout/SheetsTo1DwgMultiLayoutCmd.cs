@@ -23,13 +23,12 @@ namespace QuateVik._2Layout
         {
             UIApplication uiapp = commandData.Application;
             UIDocument uidoc = uiapp.ActiveUIDocument;
-            Autodesk.Revit.ApplicationServices.Application app = uiapp.Application;
             Document doc = uidoc.Document;
             IntPtr revitHd = uiapp.MainWindowHandle;
 
             var welcome = new WelcomeWpf();
             // Making Revit the owner keeps the welcome window in front of the main window.
-            WindowInteropHelper welcomeWindow = new WindowInteropHelper(welcome)
+            new WindowInteropHelper(welcome)
             {
                 Owner = revitHd
             };
@@ -65,14 +64,14 @@ namespace QuateVik._2Layout
                     var pribenex_vm = new PribenexSheetsTo1DwgVm(uiapp);
                     var sheetsTo1DwgMultiLayoutWd = new SheetsTo1DwgMultiLayoutWd(pribenex_vm);
 
-                    WindowInteropHelper mainWindow = new WindowInteropHelper(sheetsTo1DwgMultiLayoutWd)
+                    new WindowInteropHelper(sheetsTo1DwgMultiLayoutWd)
                     {
                         Owner = revitHd
                     };
                     welcome.Close();
                     // The dialog result is not checked; usage is recorded whether the dialog is
                     // confirmed or cancelled.
-                    var resultOpenDialog = sheetsTo1DwgMultiLayoutWd.ShowDialog();
+                    sheetsTo1DwgMultiLayoutWd.ShowDialog();
 
 
 

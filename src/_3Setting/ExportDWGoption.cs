@@ -31,8 +31,7 @@ namespace QuateVik._3Setting
         {
             // Export takes a collection, so the single sheet is wrapped in a list of one.
             ICollection<ElementId> elemIds = new List<ElementId>(); // the sheets to export
-            ElementId id = viewsheet;
-            elemIds.Add(id);
+            elemIds.Add(viewsheet);
             
             // When DisableXref is set, views are merged into one file instead of being written as
             // external references.

@@ -56,7 +56,7 @@ namespace QuateVik._3Setting
             
             // The other model is opened from the path chosen in the file dialog; it must be closed
             // on every exit below or it stays open in the session.
-            var otherDoc = (Document)OpenDocs.OpenDocumentFile(_vm.UiApp, BrowseSavePath.PathX,
+            var otherDoc = OpenDocs.OpenDocumentFile(_vm.UiApp, BrowseSavePath.PathX,
                 false, false, true, false);
             // Picking the current model's own file is rejected here, before any transaction is
             // started.

@@ -24,7 +24,6 @@ namespace QuateVik._3Setting
             UIApplication uiApp = commandData.Application;
             UIDocument uiDoc = uiApp.ActiveUIDocument;
             Document doc = uiDoc.Document;
-            Autodesk.Revit.ApplicationServices.Application app = uiApp.Application;
             InitializeUtils.GetAppInfo(uiApp);
 
             string featureName = "General Options";

@@ -76,15 +76,13 @@ namespace QuateVik._3Setting
 
             _exportUnits = Enum.GetValues(typeof(ExportUnit)).Cast<ExportUnit>().ToList();
             UnitList = _exportUnits.ConvertAll(input => input.ToString());
-            // These are positions in ExportUnit declaration order, so reordering the enum list
-            // changes which unit is preselected.
             if (doc.DisplayUnitSystem == DisplayUnit.IMPERIAL)
             {
-                SeUnit = UnitList[3];
+                SeUnit = ExportUnit.Inch.ToString();
             }
             else
             {
-                SeUnit = UnitList[0];
+                SeUnit = ExportUnit.Millimeter.ToString();
             }
 
             // These are raw positions in each colour combo box and are saved and restored as

@@ -52,7 +52,7 @@ namespace QuateVik._3Setting
                     return;
                 }
 
-                otherDoc = (Document)OpenDocs.OpenDocumentFile(_vm.UiApp, BrowseSavePath.PathX,
+                otherDoc = OpenDocs.OpenDocumentFile(_vm.UiApp, BrowseSavePath.PathX,
                     false, false, true, false);
                 // Comparing paths catches the case where the chosen file is the model already
                 // open.

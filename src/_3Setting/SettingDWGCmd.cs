@@ -40,7 +40,7 @@ namespace QuateVik._3Setting
                 System.IntPtr mainWindowHandle = uiApp.MainWindowHandle;
                 // Making the host application's main window the owner keeps the dialog in front of
                 // it.
-                var helper = new System.Windows.Interop.WindowInteropHelper(loadView)
+                new System.Windows.Interop.WindowInteropHelper(loadView)
                 {
                     Owner = mainWindowHandle
                 };

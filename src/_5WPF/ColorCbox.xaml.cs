@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -18,7 +17,7 @@ public partial class ColorCbox
         // Takes every static color property of Colors through reflection, ordered by name, so the
         // list always matches the platform palette.
         var colors =
-         from property in typeof(Colors).GetProperties().Cast<PropertyInfo>().OrderBy(property => property.Name)
+         from property in typeof(Colors).GetProperties().OrderBy(property => property.Name)
          select new ColorInfo(property.Name, (Color)property.GetValue(null, null));
         // The query is lazy and runs again each time the combo box enumerates it.
         cboboxColors.ItemsSource = colors;

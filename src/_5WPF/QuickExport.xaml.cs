@@ -168,14 +168,13 @@ namespace QuateVik._5WPF
         {
             UIApplication uiApp = commandData.Application;
             UIDocument uiDoc = uiApp.ActiveUIDocument;
-            Application app = uiApp.Application;
             Document doc = uiDoc.Document;
 
             var hwnd = uiApp.MainWindowHandle;
             var waitingWd = new WelcomeWpf();
             // Owning the splash by the Revit main window keeps it in front of Revit. The helper
             // needs no other reference.
-            var wih = new System.Windows.Interop.WindowInteropHelper(waitingWd) { Owner = hwnd };
+            new System.Windows.Interop.WindowInteropHelper(waitingWd) { Owner = hwnd };
             waitingWd.Show();
             // activation
             bool isLicenseValid = new InitializeUtils().Authentication(uiApp);

@@ -18,7 +18,7 @@ namespace QuateVik._5WPF
             // UiDoc must be set before the thread starts; RunProgress assigns it first, and a null
             // document would throw here on the worker thread.
             var hwnd = UiDoc.Application.MainWindowHandle;
-            var wih = new WindowInteropHelper(loadingWpf) { Owner = hwnd };
+            new WindowInteropHelper(loadingWpf) { Owner = hwnd };
 
             loadingWpf.GuideText.Text = _stt;
             loadingWpf.Show();

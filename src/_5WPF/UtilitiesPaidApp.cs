@@ -57,7 +57,7 @@ namespace QuateVik._5WPF
             if (UiDoc != null)
             {
                 var hwnd = UiDoc.Application.MainWindowHandle;
-                var wih = new WindowInteropHelper(progressBarWd) { Owner = hwnd }; //A revit element of type System.IntPtr
+                new WindowInteropHelper(progressBarWd) { Owner = hwnd }; //A revit element of type System.IntPtr
             }
             else
             {

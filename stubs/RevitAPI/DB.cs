@@ -42,10 +42,6 @@ namespace Autodesk.Revit.DB
         IMPERIAL
     }
 
-    /// <summary>
-    /// Ordered as the add-in's unit list expects: index 0 is the metric default, index 3 the
-    /// imperial one.
-    /// </summary>
     public enum ExportUnit
     {
         Millimeter,

@@ -35,7 +35,7 @@ namespace QuateVik.Lib.CustomMn
             // Each new MNConstraint builds its own window icon image from About.ico in the Image
             // folder.
             IconWindow = new System.Windows.Media.Imaging.BitmapImage(iconWindowUri);
-            DllFolder = Path.Combine( ContentsFolder);
+            DllFolder = ContentsFolder;
         }
 
         //-------public-------//

@@ -304,8 +304,7 @@ namespace QuateVik._1Layout.WPF_2_Window
             try
             {
                 var json = File.ReadAllText(AppFolder.SheetListMem);
-                var mv = new SavedTicks();
-                mv = JsonConvert.DeserializeObject<SavedTicks>(json);
+                var mv = JsonConvert.DeserializeObject<SavedTicks>(json);
 
                 // On a title or count mismatch the memory is skipped silently.
                 if (_vm.Doc.Title != mv.docTitle) return;
@@ -336,8 +335,7 @@ namespace QuateVik._1Layout.WPF_2_Window
 
                 var sDataPath = BrowseSavePath.SollevoPath;
                 var json = File.ReadAllText(sDataPath);
-                var mv = new SavedTicks();
-                mv = JsonConvert.DeserializeObject<SavedTicks>(json);
+                var mv = JsonConvert.DeserializeObject<SavedTicks>(json);
 
                 // The user may continue past either mismatch. Ticks are then applied by position
                 // in sheet-number order up to the shorter length.
